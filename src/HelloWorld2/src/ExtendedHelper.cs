@@ -1,0 +1,7 @@
+namespace HelloWorld2
+{
+    class ExtendedHelper : Helper
+    {
+        public int val;
+    }
+}

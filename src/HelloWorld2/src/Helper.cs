@@ -1,0 +1,7 @@
+namespace HelloWorld2
+{
+    class Helper
+    {
+        public string name;
+    }
+}

@@ -1,0 +1,7 @@
+namespace InFlyMock.Core
+{
+    public interface IAction
+    {
+        object execute();
+    }
+}

@@ -1,0 +1,7 @@
+namespace InFlyMock.Core
+{
+    public interface IParamChecker
+    {
+        bool check(object param);
+    }
+}

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using InFlyMock.Core;
 using Xunit;
 
 namespace HelloWorld2.Tests
@@ -27,6 +29,27 @@ namespace HelloWorld2.Tests
                 return text;
             }
         }
+
+        // methods in the entry assembly that Harmony can't patch, which the controller must start beside
+        private static T identity<T>(T value)
+        {
+            return value;
+        }
+
+        private static int length(ref Span<int> values)
+        {
+            return values.Length;
+        }
+
+        private static Span<int> asSpan(int[] values)
+        {
+            return values;
+        }
+
+        private static ref int first(int[] values)
+        {
+            return ref values[0];
+        }
         #endregion private functions
 
         #region tests
@@ -38,6 +61,21 @@ namespace HelloWorld2.Tests
         public void testCasePasses(int testCase)
         {
             Assert.Contains(" >>>> testCase" + testCase + " Pass <<<< ", output.Value);
+        }
+
+        [Fact]
+        public void controllerStartsWithUnpatchableMethodsInEntryAssembly()
+        {
+            Assembly entry = Assembly.GetEntryAssembly();
+            Assembly.SetEntryAssembly(typeof(ProgramTests).Assembly);
+            try
+            {
+                Controller.clearExpectation();
+            }
+            finally
+            {
+                Assembly.SetEntryAssembly(entry);
+            }
         }
         #endregion tests
     }

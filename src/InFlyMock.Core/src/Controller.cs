@@ -52,7 +52,8 @@ namespace InFlyMock.Core
         #endregion public functions
 
         #region private functions
-        // every method with a body in the entry assembly's types goes through Controller
+        // every method with a body in the entry assembly's types goes through Controller,
+        // but generic ones and those with ref returns or ref struct parameters or returns, which Harmony can't patch
         static Controller()
         {
             Harmony harmony = new Harmony("InFlyMock.Core");
@@ -61,7 +62,8 @@ namespace InFlyMock.Core
             BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
             foreach (Type type in Assembly.GetEntryAssembly().GetTypes())
                 foreach (MethodInfo method in type.GetMethods(flags))
-                    if (method.GetMethodBody() != null)
+                    if (method.GetMethodBody() != null && !method.ContainsGenericParameters && !method.ReturnType.IsByRef && !method.ReturnType.IsByRefLike
+                        && !Array.Exists(method.GetParameters(), p => (p.ParameterType.GetElementType() ?? p.ParameterType).IsByRefLike))
                         harmony.Patch(method, method.ReturnType == typeof(void) ? voidPrefix : retPrefix);
         }
 

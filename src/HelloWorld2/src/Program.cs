@@ -46,7 +46,7 @@ namespace HelloWorld2
                 Console.WriteLine(" Error in testMethodULong");
                 ret = true;
             }
-            if (TestClass2.testMethodDobule(0.3) != 0.4)
+            if (TestClass2.testMethodDouble(0.3) != 0.4)
             {
                 Console.WriteLine(" Error in testMethodDouble");
                 ret = true;
@@ -100,7 +100,7 @@ namespace HelloWorld2
                     Console.WriteLine(" Error in testMethodULong");
                     ret = true;
                 }
-                double d = TestClass2.testMethodDobule(0.3);
+                double d = TestClass2.testMethodDouble(0.3);
                 if (d != 1.1)
                 {
                     Console.WriteLine(" Error in testMethodDouble" + d);
@@ -152,7 +152,7 @@ namespace HelloWorld2
                     Console.WriteLine(" Error in testMethodULong");
                     ret = true;
                 }
-                double d = TestClass2.testMethodDobule(0.3);
+                double d = TestClass2.testMethodDouble(0.3);
                 if (d != 1.1)
                 {
                     Console.WriteLine(" Error in testMethodDouble" + d);
@@ -196,7 +196,7 @@ namespace HelloWorld2
                         Console.WriteLine(" Error in not recorded testMethodULong");
                         ret = true;
                     }
-                    d = TestClass2.testMethodDobule(10.7);
+                    d = TestClass2.testMethodDouble(10.7);
                     if (d != 10.799999999999999)
                     {
                         Console.WriteLine(" Error in not recorded testMethodDouble" + d);

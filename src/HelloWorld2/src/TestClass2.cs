@@ -126,7 +126,7 @@ namespace HelloWorld2
             return (float)(f + 0.1);
         }
 
-        public static double testMethodDobule(double d)
+        public static double testMethodDouble(double d)
         {
             return d + 0.1;
         }

@@ -108,7 +108,7 @@ namespace HelloWorld2
 
         public static uint testMethodUInt(uint i)
         {
-            return (uint)101 + i;
+            return 101 + i;
         }
 
         public static long testMethodLong(long l)
@@ -143,8 +143,7 @@ namespace HelloWorld2
 
         public static TestClass2 testMethod5()
         {
-            TestClass2 cl = new TestClass2("testMethod5");
-            return cl;
+            return new TestClass2("testMethod5");
         }
 
         #endregion static test methods
